@@ -37,8 +37,13 @@ public static class QuaternionExtension
             return Slerp(ScalarMultiply(p, -1.0f), q, t, true);
         }
 
-        // Dot must stay within -1 to 1 for Acos; when p equals q, theta is zero and the scale
-        // divides by zero.
+        // Dot must stay within -1 to 1 for Acos; when p equals q, theta would be zero and the scale
+        // would divide by zero, so equal rotations are blended directly.
+        if (dot >= 1.0f)
+        {
+            return Lerp(p, q, t, false);
+        }
+
         float theta = Mathf.Acos(dot);
         Quaternion first = ScalarMultiply(p, Mathf.Sin((1.0f - t) * theta));
         Quaternion second = ScalarMultiply(q, Mathf.Sin(t * theta));
