@@ -110,12 +110,14 @@ public static class Program
     {
         var (camera, parallax) = BuildParallax(values[0], values[1]);
         const BindingFlags PRIVATE = BindingFlags.Instance | BindingFlags.NonPublic;
+        FieldInfo poolField = typeof(Parallax).GetField("m_reciclingPool", PRIVATE);
+        FieldInfo currentField = typeof(Parallax).GetField("m_currentIndex", PRIVATE);
         foreach (float y in values.Skip(2))
         {
             camera.position = new Vector3(0f, y, 0f);
             EngineLoop.PlayFrame(FRAME);
-            var pool = (GameObject[])typeof(Parallax).GetField("m_reciclingPool", PRIVATE).GetValue(parallax);
-            int current = (int)typeof(Parallax).GetField("m_currentIndex", PRIVATE).GetValue(parallax);
+            var pool = (GameObject[])poolField.GetValue(parallax);
+            int current = (int)currentField.GetValue(parallax);
             var batches = pool.Select((b, i) => (i == current ? "*" : "") + b.transform.position.y);
             Console.WriteLine($"camera y {y}: layer y {parallax.transform.position.y}, batches y {string.Join(" ", batches)} (* current)");
         }

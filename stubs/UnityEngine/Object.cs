@@ -53,8 +53,8 @@ namespace UnityEngine
 
         public bool active
         {
-            get => m_activeSelf;
-            set => m_activeSelf = value;
+            get => activeSelf;
+            set => SetActive(value);
         }
 
         internal bool activeInHierarchy => m_activeSelf && (transform.m_parent == null || transform.m_parent.gameObject.activeInHierarchy);
