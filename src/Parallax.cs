@@ -34,26 +34,26 @@ public class Parallax : BaseBehaviour
 
     private void CalulateBatchSize()
     {
-        Vector3 max = Vector3.zero;
-        Vector3 min = Vector3.zero;
+        Vector3 bottom = Vector3.zero;
+        Vector3 top = Vector3.zero;
 
         foreach (Transform tr in m_recyclingBatch.transform)
         {
-            if (tr.position.y < max.y)
+            if (tr.position.y < bottom.y)
             {
-                max = tr.position;
+                bottom = tr.position;
             }
-            if (tr.position.y > min.y)
+            if (tr.position.y > top.y)
             {
-                min = tr.position;
+                top = tr.position;
             }
         }
 
         // Both extremes start at zero, so the batch's own origin always counts as a bound.
         // Children at y -3 and 5 give a size of 8.
-        m_batchSize = min.y - max.y;
-        m_diffBottom = m_recyclingBatch.transform.position.y - max.y;
-        m_diffTop = min.y - m_recyclingBatch.transform.position.y;
+        m_batchSize = top.y - bottom.y;
+        m_diffBottom = m_recyclingBatch.transform.position.y - bottom.y;
+        m_diffTop = top.y - m_recyclingBatch.transform.position.y;
     }
 
     private void CreatePool()
