@@ -37,10 +37,10 @@ public class SimpleArtAB : Kanga.ClientAB
         /// </summary>
         public SimpleArtGroupType scheme;
 
-        public SimpleArtGroup(string name, int weight, SimpleArtGroupType ftueGroupType)
+        public SimpleArtGroup(string name, int weight, SimpleArtGroupType groupType)
 		: base(name, weight)
         {
-            scheme = ftueGroupType;
+            scheme = groupType;
         }
     }
 
