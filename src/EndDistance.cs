@@ -25,19 +25,18 @@ public class EndDistance : MonoBehaviour {
         // The record is stored under one fixed key shared by every run, and a missing key reads as
         // 0, so any positive first distance becomes the new best.
         float previousBest = PlayerPrefs.GetFloat(DISTANCE_DATA, 0f);
-        float currentDistance = distance;
 
         // A tie with the saved record does not count as a new best or overwrite it.
-        if (currentDistance > previousBest) {
+        if (distance > previousBest) {
             isNewBest = true;
-            PlayerPrefs.SetFloat(DISTANCE_DATA, currentDistance);
+            PlayerPrefs.SetFloat(DISTANCE_DATA, distance);
         }
 
         if (isNewBest) {
             NewBest();
 
             foreach (Text text in m_distanceText) {
-                text.text = currentDistance.ToString("F0") + " m";
+                text.text = distance.ToString("F0") + " m";
             }
         }
         else {
